@@ -35,6 +35,7 @@ public class InitializeControl : SceneControl
 		// applied.
 		SingletonMono<SE2DManager>.instance.SoundValid(SingletonMono<SaveDataManager>.instance.USER.SE_ON);
 		SingletonMono<BGMManager>.instance.SoundValid(SingletonMono<SaveDataManager>.instance.USER.BGM_ON);
+		SingletonMono<VoiceManger>.instance.SoundValid(SingletonMono<SaveDataManager>.instance.USER.VOICE_ON);
 
 		// Polls once per frame until more than two seconds have passed since Start began, however
 		// long the setups took.

@@ -22,7 +22,7 @@ public class StageSelectControl : SceneControl
 		}
 		
 		SingletonMono<VariableManager>.instance.ResetDefaultGameMode();
-		SingletonMono<VariableManager>.instance.m_eMode = VariableManager.E_GAME_MODE.NORMAL;
+		SingletonMono<VariableManager>.instance.m_eGameMode = VariableManager.E_GAME_MODE.NORMAL;
 
 		// Opens on the page holding the last played stage, for example stage ID 37 gives page 3.
 		m_nPage = WhichPage(SingletonMono<SaveDataManager>.instance.USER.LAST_PLAY_STAGE_ID);
