@@ -43,6 +43,25 @@ public abstract class GameTest : IDisposable
 		Assert.Equal("StageSelect", Scene);
 	}
 
+	/// <summary>Stage select → stage nNumber + 1, closing nHelpPages tutorial pages, until play starts.</summary>
+	protected void Play(int nNumber, int nHelpPages = 1)
+	{
+		ToStageSelect();
+		Run("click Number" + nNumber, "wait 2");
+		for (int i = 0; i < nHelpPages; i++)
+		{
+			Assert.NotNull(Find("HelpPage" + i));
+			Run("click ClickHelp", "wait 0.1");
+		}
+		Run("wait 4.2");
+		Assert.NotNull(Find("MenuOpen"));
+	}
+
+	protected void Step(string strDirection)
+	{
+		Run("press " + strDirection, "wait 0.5");
+	}
+
 	protected static string Scene
 	{
 		get { return SceneManager.GetActiveScene().name; }
@@ -74,6 +93,11 @@ public abstract class GameTest : IDisposable
 	public void Dispose()
 	{
 		Console.SetOut(m_OutOriginal);
-		Directory.Delete(m_strFolder, true);
+		if (Directory.Exists(m_strFolder))
+		{
+			Directory.Delete(m_strFolder, true);
+		}
+		// Unity はスクリプトの例外をログに出して続けるので、ここで失敗にする
+		Assert.DoesNotContain("[Exception]", m_Out.ToString());
 	}
 }
