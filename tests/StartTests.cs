@@ -39,7 +39,9 @@ public class StartTests : GameTest
 	{
 		Launch("wait 2.5", "click ClickScreen");
 		Assert.Equal("Title", Scene);
+		Assert.InRange(UI_Fade.instance.FADE_COLOR.a, 0.5f, 0.9f);
 		Run("wait 2", "click ClickCredit");
+		Assert.Null(Find("Image"));
 		Assert.NotNull(Find("TextCredit"));
 		Run("click ClickScreen");
 		Assert.Equal("Title", Scene);
