@@ -42,7 +42,6 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None = 0,
 		Escape = 27,
 	}
 
@@ -76,8 +75,6 @@ namespace UnityEngine
 	public enum RuntimePlatform
 	{
 		LinuxPlayer = 13,
-		Android = 11,
-		IPhonePlayer = 8,
 	}
 
 	public static class Application
@@ -215,11 +212,10 @@ namespace UnityEngine
 		public Material material { get; set; }
 	}
 
+	/// <summary>Particles are not rendered: nothing to stop.</summary>
 	public class ParticleSystem : Component
 	{
-		public bool isPlaying { get; private set; } = true;
-
-		public void Stop(bool withChildren = true) { isPlaying = false; }
+		public void Stop(bool withChildren = true) { }
 	}
 
 	public class Camera : Behaviour { }
@@ -420,19 +416,13 @@ namespace UnityEngine.EventSystems
 
 namespace UnityEngine.Analytics
 {
-	public enum AnalyticsResult
-	{
-		Ok,
-	}
-
 	/// <summary>The analytics service is not rebuilt: events are printed.</summary>
 	public static class Analytics
 	{
-		public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData = null)
+		public static void CustomEvent(string customEventName, IDictionary<string, object> eventData = null)
 		{
 			string strData = eventData == null ? string.Empty : " " + string.Join(", ", eventData.Select(p => p.Key + "=" + p.Value));
 			Debug.Log("[Analytics] " + customEventName + strData);
-			return AnalyticsResult.Ok;
 		}
 	}
 }
