@@ -138,6 +138,7 @@ public static class Player
 		m_vecDragStart = new Vector2(Screen.width / 2, Screen.height * 3 / 4);
 		m_vecDragPosition = m_vecDragStart + vecDelta;
 		drag.OnPointerDown(new PointerEventData(null) { position = m_vecDragStart });
+		Step();
 		drag.OnDrag(new PointerEventData(null) { position = m_vecDragPosition });
 		Step();
 	}

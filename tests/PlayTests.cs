@@ -101,9 +101,10 @@ public class PlayTests : GameTest
 		Assert.NotNull(Find("ZoomInIcon"));
 
 		Vector3 vecGoal = Camera.GetGoalPosition();
-		Run("drag 72 -128", "press Up", "wait 0.5");
-		Assert.Equal(new IntVector2(0, 0), PlayerCtrl.m_vecTargetGridPosition);
+		Run("drag 72 -128");
 		Assert.Equal(vecGoal + new Vector3(-0.7f, 0, 7 * 1280f / 720f * 0.1f), Camera.transform.position);
+		Run("press Up", "wait 0.5");
+		Assert.Equal(new IntVector2(0, 0), PlayerCtrl.m_vecTargetGridPosition);
 		Run("drop");
 		Assert.Equal(vecGoal, Camera.transform.position);
 		Step("Up");
