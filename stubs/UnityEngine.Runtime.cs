@@ -421,7 +421,7 @@ namespace UnityEngine.Analytics
 	{
 		public static void CustomEvent(string customEventName, IDictionary<string, object> eventData = null)
 		{
-			string strData = eventData == null ? string.Empty : " " + string.Join(", ", eventData.Select(p => p.Key + "=" + p.Value));
+			string strData = eventData == null || eventData.Count == 0 ? string.Empty : " " + string.Join(", ", eventData.Select(p => p.Key + "=" + p.Value));
 			Debug.Log("[Analytics] " + customEventName + strData);
 		}
 	}
