@@ -16,7 +16,6 @@ public static class Player
 	/// <summary>The setting that names the save folder (PlayerPrefs and the temporary cache).</summary>
 	public const string SAVE_FOLDER_VARIABLE = "GAME_SAVE_DIR";
 
-	private static Vector2 m_vecDragStart;
 	private static Vector2 m_vecDragPosition;
 
 	public static void Main(string[] args)
@@ -135,9 +134,9 @@ public static class Player
 			Console.WriteLine("drag: no drag area on screen");
 			return;
 		}
-		m_vecDragStart = new Vector2(Screen.width / 2, Screen.height * 3 / 4);
-		m_vecDragPosition = m_vecDragStart + vecDelta;
-		drag.OnPointerDown(new PointerEventData(null) { position = m_vecDragStart });
+		Vector2 vecStart = new Vector2(Screen.width / 2, Screen.height * 3 / 4);
+		m_vecDragPosition = vecStart + vecDelta;
+		drag.OnPointerDown(new PointerEventData(null) { position = vecStart });
 		Step();
 		drag.OnDrag(new PointerEventData(null) { position = m_vecDragPosition });
 		Step();
