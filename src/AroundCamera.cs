@@ -66,6 +66,9 @@ public class AroundCamera : MonoBehaviour
 	/// camera never flips over the top.
 	/// </summary>
 	void LateUpdate(){
+		if(followObject == null){
+			return;
+		}
 		//x = -sinAngleXZ * cosAngleY
 		//y = sinAngle
 		//z = -cosAngleXZ * cosAngleY
@@ -76,14 +79,12 @@ public class AroundCamera : MonoBehaviour
 			Debug.LogError("計算がおかしい");
 		}
 		cameraPosition = new Vector3(-Mathf.Sin(Mathf.Deg2Rad * angleXZ) * fXZDist, Mathf.Sin(Mathf.Deg2Rad * angleY), -Mathf.Cos(Mathf.Deg2Rad * angleXZ) * fXZDist).normalized * distance;
-		// The look direction is taken from the position before the move, so with non-instant
-		// movement the camera looks where it was one frame behind.
-		Vector3 vecLookAt = followObject.transform.position - transform.position;
 		if(isInstantMove){
 			transform.position = followObject.transform.position + cameraPosition;
 		}else{
 			transform.position = Vector3.Lerp(transform.position, followObject.transform.position + cameraPosition, moveSpeed * Time.deltaTime);
 		}
+		Vector3 vecLookAt = followObject.transform.position - transform.position;
 		Quaternion quat = Quaternion.LookRotation(vecLookAt);
 		if(isInstantLook){
 			transform.rotation = quat;
