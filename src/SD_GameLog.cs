@@ -82,7 +82,7 @@ public class SD_GameLog : SaveData
         private string GetKey(E_KEY eKey)
         {
             // Keys look like "SD_GameLog::STAGE_RECORD7::CLEARED".
-            return m_strKeyHeader + "::" + eKey.ToString();
+            return m_strKeyHeader + Defines.SaveData.KEY_DELIMITER + eKey.ToString();
         }
     }
 
@@ -95,7 +95,7 @@ public class SD_GameLog : SaveData
         set
         {
             // Play count is kept within 0..99999999.
-            m_nPlayCount = Mathf.Clamp(value, 0, 99999999);
+            m_nPlayCount = Mathf.Clamp(value, 0, Defines.Game.MAX_COUNT);
             m_bPlayCountChanged = true;
         }
     }
@@ -226,11 +226,10 @@ public class SD_GameLog : SaveData
     {
         m_eID = SaveData.E_ID.GAME_LOG;
 
-        // Exactly 60 stages, matching SD_User's LAST_PLAY_STAGE_ID clamp of 0..59; change both
-        // together.
-        m_arStageRecord = new StageRecord[60];
+        // One record per stage, matching SD_User's LAST_PLAY_STAGE_ID clamp of 0..59.
+        m_arStageRecord = new StageRecord[Stage.STAGE_NUMBER];
 
-        for (int stageID = 0; stageID < 60; ++stageID)
+        for (int stageID = 0; stageID < Stage.STAGE_NUMBER; ++stageID)
         {
             // Stage number is appended straight after the name, e.g. "SD_GameLog::STAGE_RECORD12".
             string keyStageRecordHeader = GetKey(E_KEY.STAGE_RECORD) + stageID;

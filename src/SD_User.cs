@@ -42,7 +42,7 @@ public class SD_User : SaveData
     private int m_nPlayCount;
     private string m_strPlayerName;                     public string                   PLAYER_NAME { get { return m_strPlayerName; }
             // Name is cut to its first 8 characters on every set.
-            set { m_strPlayerName = EX_string.Left(value, 8); m_bChanged = true; } }
+            set { m_strPlayerName = EX_string.Left(value, Defines.Game.MAX_NAME_LENGTH); m_bChanged = true; } }
     private bool m_bSE_on;                              public bool                     SE_ON { get { return m_bSE_on; }
         set { m_bSE_on = value; m_bChanged = true; } }
     private bool m_bBGM_on;                              public bool                     BGM_ON { get { return m_bBGM_on; }
@@ -53,12 +53,12 @@ public class SD_User : SaveData
         set { m_bContinuousInput_on = value; m_bChanged = true; } }
     private int m_nLastPlayStageID;                     public int                      LAST_PLAY_STAGE_ID { get { return m_nLastPlayStageID; }
         // Clamped to 0..59 so it stays a valid index into the 60 stage records.
-        set { m_nLastPlayStageID = Mathf.Clamp(value, 0, 59); m_bChanged = true; } }
+        set { m_nLastPlayStageID = Mathf.Clamp(value, 0, Stage.STAGE_NUMBER - 1); m_bChanged = true; } }
 
     private bool m_bReviewRequest;                      public bool                      REVIEW_REQUEST { get { return m_bReviewRequest; }
         set { m_bReviewRequest = value; m_bChanged = true; } }
     private int m_nReviewCount;                     public int                      REVIEW_COUNT { get { return m_nReviewCount; }
-        set { m_nReviewCount = Mathf.Clamp(value, 0, 20); m_bChanged = true; } }
+        set { m_nReviewCount = Mathf.Clamp(value, 0, Defines.General.GAMES_PER_REVIEW); m_bChanged = true; } }
 
     public override bool IsChanged()
     {
@@ -81,7 +81,7 @@ public class SD_User : SaveData
         m_nLastPlayStageID = SaveUtility.GetInt(GetKey(E_KEY.LAST_PLAY_STAGE_ID), 0);
         m_bReviewRequest = SaveUtility.GetBool(GetKey(E_KEY.REVIEW_REQUEST), true);
         // Review count starts at 20, the top of its clamp range.
-        m_nReviewCount = SaveUtility.GetInt(GetKey(E_KEY.REVIEW_COUNT), 20);
+        m_nReviewCount = SaveUtility.GetInt(GetKey(E_KEY.REVIEW_COUNT), Defines.General.GAMES_PER_REVIEW);
     }
 
     public override void Save()
