@@ -479,7 +479,7 @@ public class GameController : MonoBehaviour
 		// Outside PLAY mode, nothing is captured and the coroutine only restores the flags.
 		if(SingletonMono<VariableManager>.instance.m_eMode == VariableManager.E_MODE.PLAY){
 			SingletonMono<SE2DManager>.instance.Play(SoundIDs.E_SE2D.CAMERA, 1.0f);
-			string strSSPath = ScreenShot.GetTemporaryFilePath("game.png");
+			string strSSPath = ScreenShot.GetTemporaryFilePath(Defines.FileName.GAME_SS);
 			// The old file is deleted first, so IsExistFile below only passes when this capture
 			// actually wrote the file.
 			ScreenShot.DeleteFile(strSSPath);

@@ -13,13 +13,13 @@ public class ResultControl : SceneControl
 	{
 		public bool bClear;
 		/// <summary>
-		/// -1 marks no stage played yet, matching Stage.INVALID_STAGE_ID.
+		/// Stage.INVALID_STAGE_ID marks no stage played yet.
 		/// </summary>
-		public int  nID = -1;
+		public int  nID = Stage.INVALID_STAGE_ID;
 
 		public void Clear()
 		{
-			nID = -1;
+			nID = Stage.INVALID_STAGE_ID;
 			bClear = false;
 		}
 	}
@@ -69,7 +69,7 @@ public class ResultControl : SceneControl
 		if (SingletonMono<VariableManager>.instance.resultData.bClear)
 		{
 			// 59 is the last stage ID of 60, so the final stage offers retry instead of next.
-			if (SingletonMono<VariableManager>.instance.resultData.nID < 59)
+			if (SingletonMono<VariableManager>.instance.resultData.nID < Stage.STAGE_NUMBER - 1)
 			{
 				m_UI_Result.ValidButtonNext(true);
 			}
@@ -134,7 +134,7 @@ public class ResultControl : SceneControl
 
 		// The screenshot is attached only if it exists and storage write permission is granted;
 		// otherwise only text and store link are shared.
-		string strGameEndSSPath = ScreenShot.GetTemporaryFilePath("game.png");
+		string strGameEndSSPath = ScreenShot.GetTemporaryFilePath(Defines.FileName.GAME_SS);
 		if (ScreenShot.IsExistFile(strGameEndSSPath))
 		{
 			if (AndroidUtility.Permission.Check("android.permission.WRITE_EXTERNAL_STORAGE"))
@@ -174,7 +174,7 @@ public class ResultControl : SceneControl
 			{
 				if (SingletonMono<VariableManager>.instance.resultData.bClear)
 				{
-					USER.REVIEW_COUNT = 20;
+					USER.REVIEW_COUNT = Defines.General.GAMES_PER_REVIEW;
 					m_bReviewRequest  = true;
 				}
 			}
