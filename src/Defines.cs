@@ -51,7 +51,7 @@ public static class Defines
 
 		public const int MAX_COUNT_TURN     = 99999999;     // ターンの最大値
 
-		public const int GRID_SIZE          = 1;    // リアルタイムランキングの取得幅
+		public const int GRID_SIZE          = 1;    // グリッド一マスの幅
 	}
 
 	public static class SaveData

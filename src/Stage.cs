@@ -159,13 +159,13 @@ public class Stage : MonoBehaviour
 	public static Vector3 GridToPosition(IntVector2 gridPosition, float fY = 0f)
 	{
 		// One grid unit equals one world unit; grid y maps to world z.
-		return new Vector3(gridPosition.x, fY, gridPosition.y) * 1f;
+		return new Vector3(gridPosition.x, fY, gridPosition.y) * Defines.Game.GRID_SIZE;
 	}
 
 	public static IntVector2 PositionToGrid(Vector3 position)
 	{
 		// Rounds to the nearest cell, for example x 2.6 gives 3.
-		return new IntVector2(Mathf.RoundToInt(position.x / 1f), Mathf.RoundToInt(position.z / 1f));
+		return new IntVector2(Mathf.RoundToInt(position.x / Defines.Game.GRID_SIZE), Mathf.RoundToInt(position.z / Defines.Game.GRID_SIZE));
 	}
 
 	public static bool IsValidStageID(int nStageID)
