@@ -18,7 +18,7 @@ public static class ArrangementUtility
 			Debug.Log(i + " record load");
 
 			// Every kind gets a cube, including start and an invalid kind, which is only logged.
-			StageCube cube = UnityEngine.Object.Instantiate(stageCubePrefab, Stage.GridToPosition(record.gridPosition), stageCubePrefab.transform.rotation) as StageCube;
+			StageCube cube = UnityEngine.Object.Instantiate(stageCubePrefab, Stage.GridToPosition(record.gridPosition), stageCubePrefab.transform.rotation);
 			switch (record.eKind)
 			{
 			case StageData.E_KIND.FLOOR:

@@ -64,7 +64,7 @@ public class StageCube : MonoBehaviour
 
 	public void SetKey()
 	{
-		m_goKey = Instantiate(m_PrefabKey) as GameObject;
+		m_goKey = Instantiate(m_PrefabKey);
 		m_goKey.transform.SetParent(this.transform, false);
 		m_goKey.transform.SetLPositionY(1f);
 	}
@@ -87,7 +87,7 @@ public class StageCube : MonoBehaviour
 
 	public void SetGoalFX()
 	{
-		m_goGoalFX = Instantiate(m_PrefabGoalFX) as GameObject;
+		m_goGoalFX = Instantiate(m_PrefabGoalFX);
 		m_goGoalFX.transform.SetParent(this.transform, false);
 		m_goGoalFX.transform.SetLPositionY(0.55f);
 	}
@@ -137,7 +137,7 @@ public class StageCube : MonoBehaviour
 
 	private void PlayGetKeyFX()
 	{
-		GameObject goGetKeyFX = Instantiate(m_PrefabGetKeyFX) as GameObject;
+		GameObject goGetKeyFX = Instantiate(m_PrefabGetKeyFX);
 		goGetKeyFX.transform.position = m_goKey.transform.position;
 		goGetKeyFX.transform.SetParent(this.transform, true);
 		goGetKeyFX.transform.localScale = Vector3.one * 0.7f;
