@@ -68,8 +68,6 @@ public class FollowCamera : MonoBehaviour {
 
     public Vector3 GetGoalPosition()
     {
-        Vector3 vecNextPosition = followObject.position + PositionOffset;
-
-        return vecNextPosition;
+        return followObject.position + PositionOffset;
     }
 }

@@ -182,16 +182,14 @@ public class Stage : MonoBehaviour
 
 	public static string GetStageName(int nStageID)
 	{
-		string strName = "Stage" + (nStageID + 1);
-		return strName;
+		return "Stage" + (nStageID + 1);
 	}
 
 	public static StageData GetStageData(int nStageID)
 	{
 		// Path is zero-padded to four digits, for example ID 7 loads StageData/SD_0007.
 		string strPath = "StageData/SD_" + nStageID.ToString("d4");
-		StageData data = Resources.Load<StageData>(strPath);
-		return data;
+		return Resources.Load<StageData>(strPath);
 	}
 
 }
