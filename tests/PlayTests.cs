@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Playing a stage, the camera and the in-game menu (jobs 7, 8, 9).</summary>
+/// <summary>Playing a stage, the camera and the in-game menu.</summary>
 public class PlayTests : GameTest
 {
 	private GameController Game { get { return Object.FindObjectOfType<GameController>(); } }

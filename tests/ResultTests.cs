@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Screenshot and share in play, and the result screen (jobs 10, 11).</summary>
+/// <summary>Screenshot and share in play, and the result screen.</summary>
 public class ResultTests : GameTest
 {
 	private static int Count(string strText, string strPart)

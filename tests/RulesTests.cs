@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityStandardAssets.CrossPlatformInput;
 using Xunit;
 
-/// <summary>The components and helpers the jobs rest on (jobs 14, 15, 16).</summary>
+/// <summary>The components, the stage data rules, the arrangement and the constant and stage helpers.</summary>
 public class RulesTests : GameTest
 {
 	private static void Frames(int nCount)

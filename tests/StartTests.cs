@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Start-up, title, stage select, menu, rules and settings (jobs 1–6, 12, 13).</summary>
+/// <summary>Start-up, title, stage select, menu, rules and settings.</summary>
 public class StartTests : GameTest
 {
 	private static AudioSource SourceOf<T>() where T : MonoBehaviour
